@@ -3,6 +3,7 @@
  * taps, drags, messages and frames. Each command is followed by one frame.
  *   load SCENE | wait SECONDS | click PATH | press PATH | release PATH | drag PATH X1 Y1 X2 Y2
  *   type PATH TEXT (keys typed into a text field) | send PATH METHOD [ARG] | show PATH
+ * Purchases stay unpaid: send does not deliver buysuccess, which only the activity could call.
  * A PATH runs from a root object's name; a segment #N is the N-th child.
  */
 using System;
@@ -45,6 +46,7 @@ public static class Player
             case "release": Engine.PointerUp(Find(arg)); break;
             case "drag": Engine.Drag(Find(arg), new Vector2(Number(words[2]), Number(words[3])), new Vector2(Number(words[4]), Number(words[5]))); break;
             case "type": Find(arg).GetComponent<Text>().text = string.Join(" ", words.Skip(2)); break;
+            case "send" when words[2] == "buysuccess": Debug.Log("The activity answers every purchase unpaid; it never calls buysuccess."); break;
             case "send": GameObject target = Find(arg); Engine.Queue(() => target.SendMessage(words[2], words.Length > 3 ? words[3] : null)); break;
             case "show": Console.Write(Show(arg)); break;
             default: Debug.LogError("Unknown command: " + line); return;

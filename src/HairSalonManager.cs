@@ -17,8 +17,15 @@ public class HairSalonManager : MonoBehaviour
         hairCategoryData2.LoadUnlocked();
     }
 
-    public void unlock15() { UnlockVideoItem(hairCategoryData1); }
-    public void unlock16() { UnlockVideoItem(hairCategoryData2); }
+    public void unlock15()
+    {
+        UnlockVideoItem(hairCategoryData1);
+    }
+
+    public void unlock16()
+    {
+        UnlockVideoItem(hairCategoryData2);
+    }
 
     void UnlockVideoItem(Category category)
     {

@@ -21,14 +21,45 @@ public class MakeUpManager : MonoBehaviour
         }
     }
 
-    public void unlock7() { UnlockVideoItem(makeUpCategoriesData[0]); }
-    public void unlock8() { UnlockVideoItem(makeUpCategoriesData[1]); }
-    public void unlock9() { UnlockVideoItem(makeUpCategoriesData[2]); }
-    public void unlock10() { UnlockVideoItem(makeUpCategoriesData[3]); }
-    public void unlock11() { UnlockVideoItem(makeUpCategoriesData[4]); }
-    public void unlock12() { UnlockVideoItem(makeUpCategoriesData[5]); }
-    public void unlock13() { UnlockVideoItem(makeUpCategoriesData[6]); }
-    public void unlock14() { UnlockVideoItem(makeUpCategoriesData[7]); }
+    public void unlock7()
+    {
+        UnlockVideoItem(makeUpCategoriesData[0]);
+    }
+
+    public void unlock8()
+    {
+        UnlockVideoItem(makeUpCategoriesData[1]);
+    }
+
+    public void unlock9()
+    {
+        UnlockVideoItem(makeUpCategoriesData[2]);
+    }
+
+    public void unlock10()
+    {
+        UnlockVideoItem(makeUpCategoriesData[3]);
+    }
+
+    public void unlock11()
+    {
+        UnlockVideoItem(makeUpCategoriesData[4]);
+    }
+
+    public void unlock12()
+    {
+        UnlockVideoItem(makeUpCategoriesData[5]);
+    }
+
+    public void unlock13()
+    {
+        UnlockVideoItem(makeUpCategoriesData[6]);
+    }
+
+    public void unlock14()
+    {
+        UnlockVideoItem(makeUpCategoriesData[7]);
+    }
 
     /// <summary>
     /// Unlocks and saves the item at UIData's unlockindex, and hides the overlays of its row.

@@ -17,8 +17,15 @@ public class PhotoShootingManager : MonoBehaviour
         stickersData2.LoadUnlocked();
     }
 
-    public void unlock17() { UnlockVideoSticker(stickersData1); }
-    public void unlock18() { UnlockVideoSticker(stickersData2); }
+    public void unlock17()
+    {
+        UnlockVideoSticker(stickersData1);
+    }
+
+    public void unlock18()
+    {
+        UnlockVideoSticker(stickersData2);
+    }
 
     void UnlockVideoSticker(StickerData stickersData)
     {

@@ -438,13 +438,14 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>Copies a component's fields; references into the copied hierarchy point at the copies,
-        /// and an event keeps only the listeners the scene wired.</summary>
+        /// <summary>Copies a component's serialized fields (public or [SerializeField]); references into the
+        /// copied hierarchy point at the copies, and an event keeps only the listeners the scene wired.</summary>
         static void CopyFields(object from, object to, Dictionary<object, object> map)
         {
             for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
                     object value = f.GetValue(from);
                     if (value is Events.UnityEvent e) value = e.SceneCopy();
                     else if (value != null && map.TryGetValue(value, out object mapped)) value = mapped;

@@ -43,11 +43,13 @@ public class MenuTests : GameTest
     {
         Do("load HomeScene", "click Canvas/adsBtn");
         Assert.True(Called("startbuy removeads"));
-        Do("send UIData buysuccess coins");
+        Find("UIData").SendMessage("buysuccess", "coins");
         Assert.True(Active("Canvas/adsBtn"));
         Assert.False(PlayerPrefs.HasKey("showads"));
 
         Do("send UIData buysuccess removeads");
+        Assert.True(Active("Canvas/adsBtn"));
+        Find("UIData").SendMessage("buysuccess", "removeads");
         Assert.False(Active("Canvas/adsBtn"));
         Assert.Equal(1, PlayerPrefs.GetInt("showads"));
         Assert.True(Called("hideBannerInGame"));

@@ -145,7 +145,7 @@ public class SalonTests : GameTest
         Assert.Equal("Variant1Background", Get<Image>(content + "/#1").sprite.name);
         Assert.Equal("1", TextAt(content + "/#0/Place"));
 
-        GlobalRanking.Instance.AddPointsToPlayer(-2800);
+        GlobalRanking.Instance.AddPointsToPlayer(-2900);
         Do("send " + board + " UpdatePlayerRanking", "wait 6.5");
         Assert.Equal(new[] { "Ava", "Mia", "Zoe", "Lily", "Kate", "Emma" }, Names(content));
         Assert.Equal("PlayerVariantBackground", Get<Image>(content + "/#4").sprite.name);
