@@ -24,7 +24,7 @@ namespace UnityEngine
         public static void Destroy(Object obj) { Engine.destroyQueue.Add(obj); }
         public static void DontDestroyOnLoad(Object target) { Engine.kept.Add(target is Component c ? c.gameObject : (GameObject)target); }
         public static T Instantiate<T>(T original) where T : Object { return Engine.Instantiate(original); }
-        public static Object FindObjectOfType(Type type) { return Engine.Walk().SelectMany(g => g.components).FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
+        public static Object FindObjectOfType(Type type) { return Engine.Walk().Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
 
         // A destroyed object compares equal to null, as in Unity.
         public static bool operator ==(Object a, Object b)

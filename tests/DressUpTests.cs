@@ -86,10 +86,14 @@ public class DressUpTests : GameTest
     {
         GameBalance.Instance.AddCoins(200);
         OpenTab("PantsCategory");
+        Do("click " + Rows + "#1", "click Canvas/PopUps/PopUpDialog/AnimationHolder/Body/ButtonNo");
+        Assert.False(Active("Canvas/PopUps/PopUpDialog"));
+        Assert.Equal(200, Coins);
         Do("click " + Rows + "#1");
         Assert.Equal("Unlock item for 150 coins?", TextAt("Canvas/PopUps/PopUpDialog/AnimationHolder/Body/Message"));
         Do(Yes);
         Assert.False(Active("Canvas/PopUps/PopUpDialog"));
+        Assert.False(Active("Canvas/PopUps/PopUpDialogNoCoins"));
         Assert.Equal(50, Coins);
         AssertUnlockedRow(Rows + "#1");
         Assert.Equal("0,1,", PlayerPrefs.GetString("PantsUnlocked"));
