@@ -238,8 +238,12 @@ namespace UnityEngine
             foreach (Coroutine c in routines.ToArray()) if (Ready(c, true)) Step(c);
             inEndOfFrame = false;
             routines.RemoveAll(c => c.done);
-            foreach (Object o in destroyQueue.ToArray()) DestroyNow(o);
-            destroyQueue.Clear();
+            while (destroyQueue.Count > 0)
+            {
+                Object o = destroyQueue[0];
+                destroyQueue.RemoveAt(0);
+                DestroyNow(o);
+            }
             if (sceneToLoad != null)
             {
                 string scene = sceneToLoad;
