@@ -165,10 +165,7 @@ namespace UnityEngine
         public Vector2 sizeDelta { get; set; }
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled { get; set; } = true;
-    }
+    public class Behaviour : Component { }
 
     public class MonoBehaviour : Behaviour
     {
