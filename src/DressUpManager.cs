@@ -480,6 +480,12 @@ public class DressUpManager : MonoBehaviour
         {
             bDress = false;
             GlobalVariables.itemsUsed--;
+            // The shirt worn before the dress comes back, so it is counted again.
+            if (!shirtIsNull)
+            {
+                bShirt = true;
+                GlobalVariables.itemsUsed++;
+            }
         }
         if (bSkirt)
         {
@@ -642,6 +648,12 @@ public class DressUpManager : MonoBehaviour
         {
             bDress = false;
             GlobalVariables.itemsUsed--;
+            // The shirt worn before the dress comes back, so it is counted again.
+            if (!shirtIsNull)
+            {
+                bShirt = true;
+                GlobalVariables.itemsUsed++;
+            }
         }
     }
     /* ---===--- SHIRTS ---===--- */
@@ -745,9 +757,8 @@ public class DressUpManager : MonoBehaviour
             t.gameObject.SetActive(false);
         }
 
-        // When no pants mesh is active, default pants are added and the type is forced to
-        // PantsAndShirt. With a skirt on, pants children stay inactive, so this branch runs then
-        // as well.
+        // When no pants mesh is active and no skirt is worn, default pants are added and the type
+        // is forced to PantsAndShirt.
         bool pantsIsNull = true;
         foreach (Transform t in pantsHolder)
         {
@@ -758,7 +769,7 @@ public class DressUpManager : MonoBehaviour
             }
         }
 
-        if (pantsIsNull)
+        if (pantsIsNull && !bSkirt)
         {
             GlobalVariables.currentOutfit.type = OutfitType.PantsAndShirt;
             DressUpItem defaultItem = null;
@@ -787,8 +798,8 @@ public class DressUpManager : MonoBehaviour
             }
         } // ------
 
-        // The pants holder is always shown here, even while skirtsHolder may also be visible.
-        pantsHolder.gameObject.SetActive(true);
+        // The pants holder stays hidden while a skirt is worn.
+        pantsHolder.gameObject.SetActive(!bSkirt);
         shirtsHolder.gameObject.SetActive(true);
         dressesHolder.gameObject.SetActive(false);
         shirtsHolder.GetChild(shirt.indexOfMesh).gameObject.SetActive(true);
@@ -802,6 +813,12 @@ public class DressUpManager : MonoBehaviour
         {
             bDress = false;
             GlobalVariables.itemsUsed--;
+            // The pants worn before the dress come back, so they are counted again.
+            if (!pantsIsNull)
+            {
+                bPants = true;
+                GlobalVariables.itemsUsed++;
+            }
         }
     }
     /* ---===--- SHOES ---===--- */

@@ -86,6 +86,7 @@ public class LikeDislikeManager : MonoBehaviour
                     }
                     shirtsHolder.gameObject.SetActive(true);
                     pantsHolder.gameObject.SetActive(true);
+                    skirtsHolder.gameObject.SetActive(false);
 
                     // The pants and shirt indexes are looked up in separate holders, so the same
                     // number can name different meshes in each.
@@ -110,6 +111,7 @@ public class LikeDislikeManager : MonoBehaviour
                     }
                     skirtsHolder.gameObject.SetActive(true);
                     shirtsHolder.gameObject.SetActive(true);
+                    pantsHolder.gameObject.SetActive(false);
 
                     skirtsHolder.GetChild(GlobalVariables.stylistOutfit.skirt.indexOfMesh).gameObject.SetActive(true);
                     skirtsHolder.GetChild(GlobalVariables.stylistOutfit.skirt.indexOfMesh).GetComponent<SkinnedMeshRenderer>().material = GlobalVariables.stylistOutfit.skirt.material;
@@ -125,6 +127,11 @@ public class LikeDislikeManager : MonoBehaviour
 
             // Shoes are applied after the switch for every outfit type, including a type that no
             // case matches.
+            foreach (Transform i in shoesHolder)
+            {
+                i.gameObject.SetActive(false);
+            }
+            shoesHolder.gameObject.SetActive(true);
             shoesHolder.GetChild(GlobalVariables.stylistOutfit.shoes.indexOfMesh).gameObject.SetActive(true);
             shoesHolder.GetChild(GlobalVariables.stylistOutfit.shoes.indexOfMesh).GetComponent<SkinnedMeshRenderer>().material = GlobalVariables.stylistOutfit.shoes.material;
 

@@ -1,5 +1,5 @@
 /*
- * Builds and animates a scrolling leaderboard from the shared GlobalRanking.entries list. Start
+ * Builds and animates a scrolling leaderboard from the shared GlobalRanking.entries list. Awake
  * sorts the entries and creates one row per entry under the content transform, so child i mirrors
  * entries[i], and the player's row uses its own highlighted prefab. UpdatePlayerRanking refreshes
  * each row's points, re-sorts, and then moves the player's highlight up or down one row at a time
@@ -15,7 +15,7 @@ using UnityEngine.UI;
 public class PopUpLeaderboard : MonoBehaviour
 {
     /// <summary>
-    /// Parent of the row objects, looked up by path in Start when unassigned; its parent must hold
+    /// Parent of the row objects, looked up by path in Awake when unassigned; its parent must hold
     /// the ScrollRect used for all scrolling.
     /// </summary>
     [SerializeField] Transform contentTransform;
@@ -27,7 +27,8 @@ public class PopUpLeaderboard : MonoBehaviour
 
     private bool down, up;
     private Vector2 pos;
-    void Start()
+    // Awake runs before the first OnEnable, so the rows are built and sorted before it scrolls.
+    void Awake()
     {
         if(contentTransform == null) contentTransform = transform.Find("AnimationHolder/Scroll/Content");
 
@@ -236,8 +237,8 @@ public class PopUpLeaderboard : MonoBehaviour
 
 
     /// <summary>
-    /// On first activation OnEnable runs before Start, so the 0.5 s wait inside scrollTo lets Start
-    /// build the rows before childCount is read.
+    /// On first activation OnEnable runs after Awake, so the rows are already built when childCount
+    /// is read.
     /// </summary>
     private void OnEnable()
     {

@@ -47,6 +47,13 @@ public class SoundManager : MonoBehaviour
 
     void Start()
     {
+        // A scene loaded again brings its own copy, which gives way to the one already kept.
+        if (instance != null && instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
+        instance = this;
         DontDestroyOnLoad(this.gameObject);
 
         if (PlayerPrefs.HasKey("SoundOn"))

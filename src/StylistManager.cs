@@ -103,6 +103,7 @@ public class StylistManager : MonoBehaviour
                 case OutfitType.PantsAndShirt:
                     pantsHolder.gameObject.SetActive(true);
                     shirtsHolder.gameObject.SetActive(true);
+                    skirtsHolder.gameObject.SetActive(false);
                     foreach (Transform child in pantsHolder)
                     {
                         child.gameObject.SetActive(false);
@@ -126,6 +127,7 @@ public class StylistManager : MonoBehaviour
                 case OutfitType.SkirtAndShirt:
                     skirtsHolder.gameObject.SetActive(true);
                     shirtsHolder.gameObject.SetActive(true);
+                    pantsHolder.gameObject.SetActive(false);
                     foreach (Transform child in skirtsHolder)
                     {
                         child.gameObject.SetActive(false);

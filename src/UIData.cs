@@ -154,10 +154,10 @@ public class UIData : MonoBehaviour
 
     public bool Probability(int id)
     {
-        // Range gives 1 to 100 inclusive, so id 30 succeeds on 29 of 100 rolls, id 1 never
-        // succeeds, and id 101 or more always succeeds.
+        // Range gives 1 to 100 inclusive, so id 30 succeeds on 30 of 100 rolls, id 0 never
+        // succeeds, and id 100 or more always succeeds.
         int ran = UnityEngine.Random.Range(1, 101);
-        if (ran < id)
+        if (ran <= id)
             return true;
         else
             return false;

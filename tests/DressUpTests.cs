@@ -73,12 +73,19 @@ public class DressUpTests : GameTest
         OpenTab("ShirtCategory");
         Do("click " + Rows + "#0");
         Assert.Equal(OutfitType.SkirtAndShirt, GlobalVariables.currentOutfit.type);
+        Assert.False(Active("Character/Pants"));
         Assert.Equal(3, GlobalVariables.itemsUsed);
 
         OpenTab("DressCategory");
         Do("click " + Rows + "#0");
         Assert.False(Active("Character/Skirts"));
         Assert.Equal(2, GlobalVariables.itemsUsed);
+
+        // The shirt worn before the dress comes back with the pants and counts again.
+        OpenTab("PantsCategory");
+        Do("click " + Rows + "#0");
+        AssertWorn("Shirts", 0);
+        Assert.Equal(3, GlobalVariables.itemsUsed);
     }
 
     [Fact]

@@ -132,6 +132,9 @@ public class MenuTests : GameTest
         Do("wait 0.1");
         foreach (Transform child in Find("SoundManager").transform) Assert.True(child.GetComponent<AudioSource>().mute);
         Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+
+        Do("load SplashScene", "wait 0.1");
+        Assert.Single(Engine.Walk(), g => g.name == "SoundManager");
     }
 
     [Fact]

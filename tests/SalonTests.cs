@@ -41,6 +41,21 @@ public class SalonTests : GameTest
         Assert.Equal("Go back to makeup salon", Get<TextMeshProUGUI>(Stylist).text);
         Do("load HairSalon", "click Canvas/HireStylistButton", "wait 0.1");
         Assert.Equal("Go back to hair salon", Get<TextMeshProUGUI>(Stylist).text);
+
+        AssertOnlyTheOutfitsLowerHolderShows("HireStylist", outfit => GlobalVariables.currentOutfit = outfit);
+    }
+
+    /// <summary>Loads the scene with pants and then a skirt outfit; the other lower holder must be hidden.</summary>
+    static void AssertOnlyTheOutfitsLowerHolderShows(string scene, System.Action<Outfit> wear)
+    {
+        DressUpItem item = new DressUpItem { indexOfMesh = 1, material = new Material("Item") };
+        foreach (OutfitType type in new[] { OutfitType.PantsAndShirt, OutfitType.SkirtAndShirt })
+        {
+            wear(new Outfit(type) { pants = item, skirt = item, shirt = item, shoes = item });
+            Do("load " + scene, "wait 0.1");
+            Assert.Equal(type == OutfitType.PantsAndShirt, Active("Character/Pants"));
+            Assert.Equal(type == OutfitType.SkirtAndShirt, Active("Character/Skirts"));
+        }
     }
 
     [Fact]
@@ -64,6 +79,8 @@ public class SalonTests : GameTest
         StylistManager.scenecameFrom = "HairSalon";
         Do("load LikeDislikeFashionStylistChoice", "wait 0.1", "click Canvas/Like", "wait 0.1");
         Assert.Equal("HairSalon", Scene);
+
+        AssertOnlyTheOutfitsLowerHolderShows("LikeDislikeFashionStylistChoice", outfit => GlobalVariables.stylistOutfit = outfit);
     }
 
     [Fact]
@@ -129,7 +146,11 @@ public class SalonTests : GameTest
         GlobalRanking.Instance.AddPointsToPlayer(950);
         Do("load Contest");
         Until(() => Active("Canvas/PopUps/PopUpMessage"));
-        Do("click Canvas/PopUps/PopUpMessage/AnimationHolder/Body/ButtonOk", "wait 4");
+        // Left unassigned, the content is found by its path before the popup first scrolls to the player.
+        typeof(PopUpLeaderboard).GetField("contentTransform", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(Get<PopUpLeaderboard>(board), null);
+        Do("click Canvas/PopUps/PopUpMessage/AnimationHolder/Body/ButtonOk", "wait 3");
+        Assert.Equal(0.99f - 2 / 6f, Get<ScrollRect>(board + "/AnimationHolder/Scroll").normalizedPosition.y, 3);
+        Do("wait 1");
         Assert.Equal(new[] { "Ava", "Mia", "Kate", "Zoe", "Lily", "Emma" }, Names(content));
         Assert.Equal("3", TextAt(content + "/#2/Place"));
         Assert.Equal("PlayerVariantBackground", Get<Image>(content + "/#2").sprite.name);
