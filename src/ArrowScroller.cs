@@ -19,7 +19,7 @@ public class ArrowScroller : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
     {
         mouseDown = true;
         // Position is captured on press so scrolling continues from where the list currently is.
-        normPos = scroll.GetComponent<ScrollRect>().normalizedPosition;
+        normPos = scroll.normalizedPosition;
     }
 
     public void OnPointerUp(PointerEventData eventData)

@@ -16,9 +16,9 @@ public class DraggableMakeUpChoice : MonoBehaviour, IPointerClickHandler
     public void EndDrag()
     {
         // Hides each child of Canvas/MakeUpTutorial, not the tutorial object itself.
-        foreach(Transform transform in GameObject.Find("Canvas").transform.Find("MakeUpTutorial"))
+        foreach(Transform child in GameObject.Find("Canvas").transform.Find("MakeUpTutorial"))
         {
-            transform.gameObject.gameObject.SetActive(false);
+            child.gameObject.SetActive(false);
         }
 
         if (SoundManager.Instance != null)

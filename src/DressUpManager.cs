@@ -82,7 +82,7 @@ public class DressUpManager : MonoBehaviour
         canvas = GameObject.Find("Canvas").transform;
         selectionScroll = canvas.Find("DressUp/ScrollHolder/SelectionScrollView/Viewport/Content");
         categoryScroll = canvas.Find("DressUp/ScrollHolder/CategoryScrollView/Viewport/Content");
-        scrollHolder = canvas.Find("DressUp/ScrollHolder").transform;
+        scrollHolder = canvas.Find("DressUp/ScrollHolder");
     }
 
     /// <summary>
@@ -215,7 +215,7 @@ public class DressUpManager : MonoBehaviour
                                                                                                                                                                                                                                                                                                                                     UIData._Instance.unlockindex = j;  UIData._Instance.viewstate = 2; UIData._Instance.viewsuccess(); }, delegate { }); }  else { canvas.GetComponent<MenuManager>().ShowPopUpDialog("Unlock?", "Unlock item for " + dressesCategoryData.items[j].coins + " coins?", delegate { if (GameBalance.Instance.SpendCoins(dressesCategoryData.items[j].coins)) { temp.transform.Find("LockedVideo").gameObject.SetActive(false); temp.transform.Find("LockedCoins").gameObject.SetActive(false); dressesCategoryData.items[j].Locked = false; dressesCategoryData.SaveUnlocked(); } else { canvas.GetComponent<MenuManager>().ShowPopUpDialogNoCoins("Sorry", "Not enough coins. Watch video ad to get 200 coins?", delegate { UIData._Instance.viewstate = 1;  UIData._Instance.viewsuccess(); ; }, delegate { }); } }, delegate { }); } } });
         }
         // Scroll back to the start
-        selectionScroll.transform.parent.parent.GetComponent<ScrollRect>().normalizedPosition = Vector2.one;
+        selectionScroll.parent.parent.GetComponent<ScrollRect>().normalizedPosition = Vector2.one;
     }
 
 
@@ -393,7 +393,7 @@ public class DressUpManager : MonoBehaviour
             temp.GetComponent<Button>().onClick.AddListener(delegate { if (!pantsCategoryData.items[j].Locked) { ChangePants(pantsCategoryData.items[j]); DeselectChoices(); temp.transform.GetChild(1).gameObject.SetActive(true); } else { if (pantsCategoryData.items[j].lockType == LockType.Video) { canvas.GetComponent<MenuManager>().ShowPopUpDialog("Unlock item?", "Watch video to unlock item?", delegate { print("解锁4444444444444444444444"); UIData._Instance.unlockindex = j;  UIData._Instance.viewstate = 3; UIData._Instance.viewsuccess(); }, delegate { }); }  else { canvas.GetComponent<MenuManager>().ShowPopUpDialog("Unlock?", "Unlock item for " + pantsCategoryData.items[j].coins + " coins?", delegate { if (GameBalance.Instance.SpendCoins(pantsCategoryData.items[j].coins)) { temp.transform.Find("LockedVideo").gameObject.SetActive(false); temp.transform.Find("LockedCoins").gameObject.SetActive(false); pantsCategoryData.items[j].Locked = false; pantsCategoryData.SaveUnlocked(); } else { canvas.GetComponent<MenuManager>().ShowPopUpDialogNoCoins("Sorry", "Not enough coins. Watch video ad to get 200 coins?", delegate { UIData._Instance.viewstate = 1;  UIData._Instance.viewsuccess(); ; }, delegate { }); } }, delegate { }); } } });
         }
         // Scroll back to the start
-        selectionScroll.transform.parent.parent.GetComponent<ScrollRect>().normalizedPosition = Vector2.one;
+        selectionScroll.parent.parent.GetComponent<ScrollRect>().normalizedPosition = Vector2.one;
     }
 
     /// <summary>
@@ -561,7 +561,7 @@ public class DressUpManager : MonoBehaviour
             temp.GetComponent<Button>().onClick.AddListener(delegate { if (!skirtsCategoryData.items[j].Locked) { ChangeSkirt(skirtsCategoryData.items[j]); DeselectChoices(); temp.transform.GetChild(1).gameObject.SetActive(true); } else { if (skirtsCategoryData.items[j].lockType == LockType.Video) { canvas.GetComponent<MenuManager>().ShowPopUpDialog("Unlock item?", "Watch video to unlock item?", delegate { print("解锁66666666666666666666666"); UIData._Instance.unlockindex = j;  UIData._Instance.viewstate = 4; UIData._Instance.viewsuccess(); }, delegate { }); }  else { canvas.GetComponent<MenuManager>().ShowPopUpDialog("Unlock?", "Unlock item for " + skirtsCategoryData.items[j].coins + " coins?", delegate { if (GameBalance.Instance.SpendCoins(skirtsCategoryData.items[j].coins)) { temp.transform.Find("LockedVideo").gameObject.SetActive(false); temp.transform.Find("LockedCoins").gameObject.SetActive(false); skirtsCategoryData.items[j].Locked = false; skirtsCategoryData.SaveUnlocked(); } else { canvas.GetComponent<MenuManager>().ShowPopUpDialogNoCoins("Sorry", "Not enough coins. Watch video ad to get 200 coins?", delegate { UIData._Instance.viewstate = 1;  UIData._Instance.viewsuccess(); ; }, delegate { }); } }, delegate { }); } } });
         }
         // Scroll back to the start
-        selectionScroll.transform.parent.parent.GetComponent<ScrollRect>().normalizedPosition = Vector2.one;
+        selectionScroll.parent.parent.GetComponent<ScrollRect>().normalizedPosition = Vector2.one;
     }
 
     /// <summary>
@@ -723,7 +723,7 @@ public class DressUpManager : MonoBehaviour
             temp.GetComponent<Button>().onClick.AddListener(delegate { if (!shirtsCategoryData.items[j].Locked) { ChangeShirt(shirtsCategoryData.items[j]); DeselectChoices(); temp.transform.GetChild(1).gameObject.SetActive(true); } else { if (shirtsCategoryData.items[j].lockType == LockType.Video) { canvas.GetComponent<MenuManager>().ShowPopUpDialog("Unlock item?", "Watch video to unlock item?", delegate { print("解锁8888888888888888888888"); UIData._Instance.unlockindex = j;  UIData._Instance.viewstate = 5; UIData._Instance.viewsuccess(); }, delegate { }); }  else { canvas.GetComponent<MenuManager>().ShowPopUpDialog("Unlock?", "Unlock item for " + shirtsCategoryData.items[j].coins + " coins?", delegate { if (GameBalance.Instance.SpendCoins(shirtsCategoryData.items[j].coins)) { temp.transform.Find("LockedVideo").gameObject.SetActive(false); temp.transform.Find("LockedCoins").gameObject.SetActive(false); shirtsCategoryData.items[j].Locked = false; shirtsCategoryData.SaveUnlocked(); } else { canvas.GetComponent<MenuManager>().ShowPopUpDialogNoCoins("Sorry", "Not enough coins. Watch video ad to get 200 coins?", delegate { UIData._Instance.viewstate = 1;  UIData._Instance.viewsuccess(); ; }, delegate { }); } }, delegate { }); } } });
         }
         // Scroll back to the start
-        selectionScroll.transform.parent.parent.GetComponent<ScrollRect>().normalizedPosition = Vector2.one;
+        selectionScroll.parent.parent.GetComponent<ScrollRect>().normalizedPosition = Vector2.one;
     }
 
     /// <summary>
@@ -889,7 +889,7 @@ public class DressUpManager : MonoBehaviour
             temp.GetComponent<Button>().onClick.AddListener(delegate { if (!shoesCategoryData.items[j].Locked) { ChangeShoes(shoesCategoryData.items[j]); DeselectChoices(); temp.transform.GetChild(1).gameObject.SetActive(true); } else { if (shoesCategoryData.items[j].lockType == LockType.Video) { canvas.GetComponent<MenuManager>().ShowPopUpDialog("Unlock item?", "Watch video to unlock item?", delegate { print("解锁1010101010101010"); UIData._Instance.unlockindex = j; UIData._Instance.viewstate = 6; UIData._Instance.viewsuccess(); }, delegate { }); }  else { canvas.GetComponent<MenuManager>().ShowPopUpDialog("Unlock?", "Unlock item for " + shoesCategoryData.items[j].coins + " coins?", delegate { if (GameBalance.Instance.SpendCoins(shoesCategoryData.items[j].coins)) { temp.transform.Find("LockedVideo").gameObject.SetActive(false); temp.transform.Find("LockedCoins").gameObject.SetActive(false); shoesCategoryData.items[j].Locked = false; shoesCategoryData.SaveUnlocked(); } else { canvas.GetComponent<MenuManager>().ShowPopUpDialogNoCoins("Sorry", "Not enough coins. Watch video ad to get 200 coins?", delegate { UIData._Instance.viewstate = 1;  UIData._Instance.viewsuccess(); ; }, delegate { }); } }, delegate { }); } } });
         }
         // Scroll back to the start
-        selectionScroll.transform.parent.parent.GetComponent<ScrollRect>().normalizedPosition = Vector2.one;
+        selectionScroll.parent.parent.GetComponent<ScrollRect>().normalizedPosition = Vector2.one;
     }
 
     /// <summary>

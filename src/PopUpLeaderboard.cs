@@ -111,7 +111,7 @@ public class PopUpLeaderboard : MonoBehaviour
     {
         foreach (Transform t in contentTransform)
         {
-            t.Find("Points").GetComponent<UnityEngine.UI.Text>().text = GlobalRanking.entries.Find(x=>x.name== t.Find("Name").GetComponent<Text>().text).score.ToString();
+            t.Find("Points").GetComponent<Text>().text = GlobalRanking.entries.Find(x=>x.name== t.Find("Name").GetComponent<Text>().text).score.ToString();
         }
     }
 
@@ -140,28 +140,28 @@ public class PopUpLeaderboard : MonoBehaviour
             // three steps that swap rows 4/5, then 3/4, then 2/3, 0.15 s apart.
             for (int i=0; i<index-newIndex;i++)
             {
-                string name = contentTransform.transform.GetChild(index - 1 - i).Find("Name").GetComponent<Text>().text;
-                string points = contentTransform.transform.GetChild(index - 1 - i).Find("Points").GetComponent<Text>().text;
+                string name = contentTransform.GetChild(index - 1 - i).Find("Name").GetComponent<Text>().text;
+                string points = contentTransform.GetChild(index - 1 - i).Find("Points").GetComponent<Text>().text;
 
-                contentTransform.transform.GetChild(index - 1 - i).Find("Name").GetComponent<Text>().text = contentTransform.transform.GetChild(index - i).Find("Name").GetComponent<Text>().text;
-                contentTransform.transform.GetChild(index - 1 - i).Find("Points").GetComponent<Text>().text = contentTransform.transform.GetChild(index - i).Find("Points").GetComponent<Text>().text;
+                contentTransform.GetChild(index - 1 - i).Find("Name").GetComponent<Text>().text = contentTransform.GetChild(index - i).Find("Name").GetComponent<Text>().text;
+                contentTransform.GetChild(index - 1 - i).Find("Points").GetComponent<Text>().text = contentTransform.GetChild(index - i).Find("Points").GetComponent<Text>().text;
 
-                contentTransform.transform.GetChild(index - i).Find("Name").GetComponent<Text>().text = name;
-                contentTransform.transform.GetChild(index - i).Find("Points").GetComponent<Text>().text = points;
+                contentTransform.GetChild(index - i).Find("Name").GetComponent<Text>().text = name;
+                contentTransform.GetChild(index - i).Find("Points").GetComponent<Text>().text = points;
 
                 // The row left behind gets variant1 text colors and the sprite of the row it
                 // traded with, so the neighbour's stripe moves down together with its text.
-                contentTransform.transform.GetChild(index-i).Find("Name").GetComponent<Text>().color = variant1.transform.Find("Name").GetComponent<Text>().color;
-                contentTransform.transform.GetChild(index - i).Find("Points").GetComponent<Text>().color = variant1.transform.Find("Points").GetComponent<Text>().color;
-                contentTransform.transform.GetChild(index - i).Find("Place").GetComponent<Text>().color = variant1.transform.Find("Place").GetComponent<Text>().color;
-                contentTransform.transform.GetChild(index - i).GetComponent<Image>().sprite = contentTransform.transform.GetChild(index - 1 - i).GetComponent<Image>().sprite;
+                contentTransform.GetChild(index-i).Find("Name").GetComponent<Text>().color = variant1.transform.Find("Name").GetComponent<Text>().color;
+                contentTransform.GetChild(index - i).Find("Points").GetComponent<Text>().color = variant1.transform.Find("Points").GetComponent<Text>().color;
+                contentTransform.GetChild(index - i).Find("Place").GetComponent<Text>().color = variant1.transform.Find("Place").GetComponent<Text>().color;
+                contentTransform.GetChild(index - i).GetComponent<Image>().sprite = contentTransform.GetChild(index - 1 - i).GetComponent<Image>().sprite;
 
                 // The new player slot takes playerVariant's look. This must run after the sprite
                 // copy above, which reads this row's old sprite.
-                contentTransform.transform.GetChild(index - 1 - i).Find("Name").GetComponent<Text>().color = playerVariant.transform.Find("Name").GetComponent<Text>().color;
-                contentTransform.transform.GetChild(index - 1 - i).Find("Points").GetComponent<Text>().color = playerVariant.transform.Find("Points").GetComponent<Text>().color;
-                contentTransform.transform.GetChild(index - 1 - i).Find("Place").GetComponent<Text>().color = playerVariant.transform.Find("Place").GetComponent<Text>().color;
-                contentTransform.transform.GetChild(index - 1 - i).GetComponent<Image>().sprite = playerVariant.GetComponent<Image>().sprite;
+                contentTransform.GetChild(index - 1 - i).Find("Name").GetComponent<Text>().color = playerVariant.transform.Find("Name").GetComponent<Text>().color;
+                contentTransform.GetChild(index - 1 - i).Find("Points").GetComponent<Text>().color = playerVariant.transform.Find("Points").GetComponent<Text>().color;
+                contentTransform.GetChild(index - 1 - i).Find("Place").GetComponent<Text>().color = playerVariant.transform.Find("Place").GetComponent<Text>().color;
+                contentTransform.GetChild(index - 1 - i).GetComponent<Image>().sprite = playerVariant.GetComponent<Image>().sprite;
                 yield return new WaitForSeconds(0.15f);
             }
         } else
@@ -171,24 +171,24 @@ public class PopUpLeaderboard : MonoBehaviour
             // player's highlight one row down.
             for (int i = 0; i<newIndex-index; i++)
             {
-                string name = contentTransform.transform.GetChild(index + 1+i).Find("Name").GetComponent<Text>().text;
-                string points = contentTransform.transform.GetChild(index + 1 + i).Find("Points").GetComponent<Text>().text;
+                string name = contentTransform.GetChild(index + 1+i).Find("Name").GetComponent<Text>().text;
+                string points = contentTransform.GetChild(index + 1 + i).Find("Points").GetComponent<Text>().text;
 
-                contentTransform.transform.GetChild(index + 1 + i).Find("Name").GetComponent<Text>().text = contentTransform.transform.GetChild(index + i).Find("Name").GetComponent<Text>().text;
-                contentTransform.transform.GetChild(index + 1 + i).Find("Points").GetComponent<Text>().text = contentTransform.transform.GetChild(index + i).Find("Points").GetComponent<Text>().text;
+                contentTransform.GetChild(index + 1 + i).Find("Name").GetComponent<Text>().text = contentTransform.GetChild(index + i).Find("Name").GetComponent<Text>().text;
+                contentTransform.GetChild(index + 1 + i).Find("Points").GetComponent<Text>().text = contentTransform.GetChild(index + i).Find("Points").GetComponent<Text>().text;
 
-                contentTransform.transform.GetChild(index + i).Find("Name").GetComponent<Text>().text = name;
-                contentTransform.transform.GetChild(index + i).Find("Points").GetComponent<Text>().text = points;
+                contentTransform.GetChild(index + i).Find("Name").GetComponent<Text>().text = name;
+                contentTransform.GetChild(index + i).Find("Points").GetComponent<Text>().text = points;
                 
-                contentTransform.transform.GetChild(index + i).Find("Name").GetComponent<Text>().color = variant1.transform.Find("Name").GetComponent<Text>().color;
-                contentTransform.transform.GetChild(index + i).Find("Points").GetComponent<Text>().color = variant1.transform.Find("Points").GetComponent<Text>().color;
-                contentTransform.transform.GetChild(index + i).Find("Place").GetComponent<Text>().color = variant1.transform.Find("Place").GetComponent<Text>().color;
-                contentTransform.transform.GetChild(index + i).GetComponent<Image>().sprite = contentTransform.transform.GetChild(index + 1 + i).GetComponent<Image>().sprite;
+                contentTransform.GetChild(index + i).Find("Name").GetComponent<Text>().color = variant1.transform.Find("Name").GetComponent<Text>().color;
+                contentTransform.GetChild(index + i).Find("Points").GetComponent<Text>().color = variant1.transform.Find("Points").GetComponent<Text>().color;
+                contentTransform.GetChild(index + i).Find("Place").GetComponent<Text>().color = variant1.transform.Find("Place").GetComponent<Text>().color;
+                contentTransform.GetChild(index + i).GetComponent<Image>().sprite = contentTransform.GetChild(index + 1 + i).GetComponent<Image>().sprite;
 
-                contentTransform.transform.GetChild(index + 1 + i).Find("Name").GetComponent<Text>().color = playerVariant.transform.Find("Name").GetComponent<Text>().color;
-                contentTransform.transform.GetChild(index + 1 + i).Find("Points").GetComponent<Text>().color = playerVariant.transform.Find("Points").GetComponent<Text>().color;
-                contentTransform.transform.GetChild(index + 1 + i).Find("Place").GetComponent<Text>().color = playerVariant.transform.Find("Place").GetComponent<Text>().color;
-                contentTransform.transform.GetChild(index + 1 + i).GetComponent<Image>().sprite = playerVariant.GetComponent<Image>().sprite;
+                contentTransform.GetChild(index + 1 + i).Find("Name").GetComponent<Text>().color = playerVariant.transform.Find("Name").GetComponent<Text>().color;
+                contentTransform.GetChild(index + 1 + i).Find("Points").GetComponent<Text>().color = playerVariant.transform.Find("Points").GetComponent<Text>().color;
+                contentTransform.GetChild(index + 1 + i).Find("Place").GetComponent<Text>().color = playerVariant.transform.Find("Place").GetComponent<Text>().color;
+                contentTransform.GetChild(index + 1 + i).GetComponent<Image>().sprite = playerVariant.GetComponent<Image>().sprite;
 
                 yield return new WaitForSeconds(0.15f);
             }
@@ -216,7 +216,7 @@ public class PopUpLeaderboard : MonoBehaviour
         {
             t += 0.01f;
             yield return new WaitForSeconds(0.01f);
-            contentTransform.transform.parent.GetComponent<ScrollRect>().normalizedPosition = Vector2.Lerp(new Vector2(0, 0.99f), endPos, t);
+            contentTransform.parent.GetComponent<ScrollRect>().normalizedPosition = Vector2.Lerp(new Vector2(0, 0.99f), endPos, t);
         }
         yield return null;
     }
@@ -224,13 +224,13 @@ public class PopUpLeaderboard : MonoBehaviour
     IEnumerator scrollFromCurrent(int index)
     {
         Vector2 endPos = new Vector2(0f, 0.99f - (float)index / (float)contentTransform.childCount);
-        Vector2 startPos = contentTransform.transform.parent.GetComponent<ScrollRect>().normalizedPosition;
+        Vector2 startPos = contentTransform.parent.GetComponent<ScrollRect>().normalizedPosition;
 
         for (float t = 0; t < 1f;)
         {
             t += 0.01f;
             yield return new WaitForSeconds(0.01f);
-            contentTransform.transform.parent.GetComponent<ScrollRect>().normalizedPosition = Vector2.Lerp(startPos, endPos, t);
+            contentTransform.parent.GetComponent<ScrollRect>().normalizedPosition = Vector2.Lerp(startPos, endPos, t);
         }
         yield return null;
     }
@@ -280,15 +280,15 @@ public class PopUpLeaderboard : MonoBehaviour
     {
         if (down)
         {
-            pos = contentTransform.transform.parent.GetComponent<ScrollRect>().normalizedPosition;
+            pos = contentTransform.parent.GetComponent<ScrollRect>().normalizedPosition;
             pos.y -= Time.deltaTime/22;
-            contentTransform.transform.parent.GetComponent<ScrollRect>().normalizedPosition = pos;
+            contentTransform.parent.GetComponent<ScrollRect>().normalizedPosition = pos;
         }
         if (up)
         {
-            pos = contentTransform.transform.parent.GetComponent<ScrollRect>().normalizedPosition;
+            pos = contentTransform.parent.GetComponent<ScrollRect>().normalizedPosition;
             pos.y += Time.deltaTime / 22;
-            contentTransform.transform.parent.GetComponent<ScrollRect>().normalizedPosition = pos;
+            contentTransform.parent.GetComponent<ScrollRect>().normalizedPosition = pos;
         }
     }
 }

@@ -18,7 +18,7 @@ public class Rotator : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDragH
     private float delta;
     void Start()
     {
-        startRotation = rotationObject.transform.rotation;
+        startRotation = rotationObject.rotation;
     }
 
     public void OnBeginDrag(PointerEventData eventData)

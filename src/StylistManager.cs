@@ -158,8 +158,8 @@ public class StylistManager : MonoBehaviour
             {
                 child.gameObject.SetActive(false);
             }
-            hairHolder.transform.GetChild(GlobalVariables.chosenHair.indexOfMesh).gameObject.SetActive(true);
-            hairHolder.transform.GetChild(GlobalVariables.chosenHair.indexOfMesh).GetComponent<SkinnedMeshRenderer>().material = GlobalVariables.chosenHair.material;
+            hairHolder.GetChild(GlobalVariables.chosenHair.indexOfMesh).gameObject.SetActive(true);
+            hairHolder.GetChild(GlobalVariables.chosenHair.indexOfMesh).GetComponent<SkinnedMeshRenderer>().material = GlobalVariables.chosenHair.material;
         }
     }
 
