@@ -33,18 +33,17 @@ public class ChoosePhotoshootingLocationManager : MonoBehaviour
 
     public void NextBG()
     {
-        // Wraps forward, so with 4 locations index 3 goes to 0; index never becomes negative, so
-        // Mathf.Abs has no effect.
+        // Wraps forward, so with 4 locations index 3 goes to 0.
         index = (index + 1) % locations.Count;
-        imageToChange.sprite = locations[Mathf.Abs(index)];
+        imageToChange.sprite = locations[index];
 
-        if(prices[Mathf.Abs(index)] == 0)
+        if(prices[index] == 0)
         {
             priceText.text = "免费";
         }
         else
         {
-            priceText.text = "花费: " + prices[Mathf.Abs(index)].ToString() + " 金币.";
+            priceText.text = "花费: " + prices[index].ToString() + " 金币.";
         }
     }
 
@@ -53,15 +52,15 @@ public class ChoosePhotoshootingLocationManager : MonoBehaviour
         // Adding Count before the modulo keeps the result non-negative, so with 4 locations index
         // 0 goes to 3.
         index = (index - 1 + locations.Count) % locations.Count;
-        imageToChange.sprite = locations[Mathf.Abs(index)];
+        imageToChange.sprite = locations[index];
 
-        if (prices[Mathf.Abs(index)] == 0)
+        if (prices[index] == 0)
         {
             priceText.text = "免费";
         }
         else
         {
-            priceText.text = "花费: " + prices[Mathf.Abs(index)].ToString() + " 金币.";
+            priceText.text = "花费: " + prices[index].ToString() + " 金币.";
         }
     }
 
@@ -69,7 +68,7 @@ public class ChoosePhotoshootingLocationManager : MonoBehaviour
     {
         // Coins are spent only on success; the chosen sprite carries the backdrop into the next
         // scene.
-        if(GameBalance.Instance.SpendCoins(prices[Mathf.Abs(index)])) {
+        if(GameBalance.Instance.SpendCoins(prices[index])) {
 
             GlobalVariables.shootingLocation = imageToChange.sprite;
             GameObject.Find("Canvas").GetComponent<MenuManager>().LoadSceneWithComingTransition("PhotoShootingScene");

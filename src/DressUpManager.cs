@@ -227,7 +227,7 @@ public class DressUpManager : MonoBehaviour
     {
         dressesCategoryData.items[UIData._Instance.unlockindex].Locked = false;
         dressesCategoryData.SaveUnlocked();
-        selectionScroll.GetChild((UIData._Instance.unlockindex)).Find("LockedVideo").gameObject.SetActive(false); selectionScroll.GetChild((UIData._Instance.unlockindex)).Find("LockedCoins").gameObject.SetActive(false);
+        selectionScroll.GetChild(UIData._Instance.unlockindex).Find("LockedVideo").gameObject.SetActive(false); selectionScroll.GetChild(UIData._Instance.unlockindex).Find("LockedCoins").gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -237,7 +237,7 @@ public class DressUpManager : MonoBehaviour
     {
         pantsCategoryData.items[UIData._Instance.unlockindex].Locked = false;
         pantsCategoryData.SaveUnlocked();
-        selectionScroll.GetChild((UIData._Instance.unlockindex)).Find("LockedVideo").gameObject.SetActive(false); selectionScroll.GetChild((UIData._Instance.unlockindex)).Find("LockedCoins").gameObject.SetActive(false);
+        selectionScroll.GetChild(UIData._Instance.unlockindex).Find("LockedVideo").gameObject.SetActive(false); selectionScroll.GetChild(UIData._Instance.unlockindex).Find("LockedCoins").gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -247,7 +247,7 @@ public class DressUpManager : MonoBehaviour
     {
         skirtsCategoryData.items[UIData._Instance.unlockindex].Locked = false;
         skirtsCategoryData.SaveUnlocked();
-        selectionScroll.GetChild((UIData._Instance.unlockindex)).Find("LockedVideo").gameObject.SetActive(false); selectionScroll.GetChild((UIData._Instance.unlockindex)).Find("LockedCoins").gameObject.SetActive(false);
+        selectionScroll.GetChild(UIData._Instance.unlockindex).Find("LockedVideo").gameObject.SetActive(false); selectionScroll.GetChild(UIData._Instance.unlockindex).Find("LockedCoins").gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -257,7 +257,7 @@ public class DressUpManager : MonoBehaviour
     {
         shirtsCategoryData.items[UIData._Instance.unlockindex].Locked = false;
         shirtsCategoryData.SaveUnlocked();
-        selectionScroll.GetChild((UIData._Instance.unlockindex)).Find("LockedVideo").gameObject.SetActive(false); selectionScroll.GetChild((UIData._Instance.unlockindex)).Find("LockedCoins").gameObject.SetActive(false);
+        selectionScroll.GetChild(UIData._Instance.unlockindex).Find("LockedVideo").gameObject.SetActive(false); selectionScroll.GetChild(UIData._Instance.unlockindex).Find("LockedCoins").gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -267,7 +267,7 @@ public class DressUpManager : MonoBehaviour
     {
         shoesCategoryData.items[UIData._Instance.unlockindex].Locked = false;
         shoesCategoryData.SaveUnlocked();
-        selectionScroll.GetChild((UIData._Instance.unlockindex)).Find("LockedVideo").gameObject.SetActive(false); selectionScroll.GetChild((UIData._Instance.unlockindex)).Find("LockedCoins").gameObject.SetActive(false);
+        selectionScroll.GetChild(UIData._Instance.unlockindex).Find("LockedVideo").gameObject.SetActive(false); selectionScroll.GetChild(UIData._Instance.unlockindex).Find("LockedCoins").gameObject.SetActive(false);
     }
 
 

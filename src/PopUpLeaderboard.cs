@@ -208,7 +208,7 @@ public class PopUpLeaderboard : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         // The target y is 0.99 minus the row's share of the list, where y 1 is the top. For
         // example, 20 rows and index 5 give 0.99 - 0.25 = 0.74.
-        Vector2 endPos = new Vector2(0,0.99f - (float)index/(float)contentTransform.childCount);
+        Vector2 endPos = new Vector2(0,0.99f - (float)index / contentTransform.childCount);
 
         // About 100 steps of 0.01 each wait at least 0.01 s, so the glide takes over a second;
         // Lerp clamps t, so the last step lands on endPos.
@@ -223,7 +223,7 @@ public class PopUpLeaderboard : MonoBehaviour
 
     IEnumerator scrollFromCurrent(int index)
     {
-        Vector2 endPos = new Vector2(0f, 0.99f - (float)index / (float)contentTransform.childCount);
+        Vector2 endPos = new Vector2(0f, 0.99f - (float)index / contentTransform.childCount);
         Vector2 startPos = contentTransform.parent.GetComponent<ScrollRect>().normalizedPosition;
 
         for (float t = 0; t < 1f;)

@@ -127,11 +127,11 @@ public class UIData : MonoBehaviour
         
         // The stored value grows by one "/"-separated long date per day and is never trimmed; the
         // date text depends on the device culture.
-        bool k = (PlayerPrefs.GetString("AllDay").Contains(DateTime.Now.ToLongDateString().ToString()));
-        if (!k)
+        bool seenToday = PlayerPrefs.GetString("AllDay").Contains(DateTime.Now.ToLongDateString());
+        if (!seenToday)
         {
-            string b = PlayerPrefs.GetString("AllDay");
-            PlayerPrefs.SetString("AllDay", b + "/" + DateTime.Now.ToLongDateString().ToString());
+            string allDays = PlayerPrefs.GetString("AllDay");
+            PlayerPrefs.SetString("AllDay", allDays + "/" + DateTime.Now.ToLongDateString());
             return true;
         }
         else
