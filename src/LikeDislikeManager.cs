@@ -37,9 +37,9 @@ public class LikeDislikeManager : MonoBehaviour
             // Hides every hair child first so only the chosen index stays visible; for example,
             // indexOfMesh 2 shows the third child. An index at or past childCount makes GetChild
             // throw.
-            foreach (Transform i in hairHolder)
+            foreach (Transform child in hairHolder)
             {
-                i.gameObject.SetActive(false);
+                child.gameObject.SetActive(false);
             }
             hairHolder.gameObject.SetActive(true);
 
@@ -60,9 +60,9 @@ public class LikeDislikeManager : MonoBehaviour
             switch (GlobalVariables.stylistOutfit.type)
             {
                 case OutfitType.Dress:
-                    foreach (Transform i in dressesHolder)
+                    foreach (Transform child in dressesHolder)
                     {
-                        i.gameObject.SetActive(false);
+                        child.gameObject.SetActive(false);
                     }
                     dressesHolder.gameObject.SetActive(true);
 
@@ -75,14 +75,14 @@ public class LikeDislikeManager : MonoBehaviour
 
                     break;
                 case OutfitType.PantsAndShirt:
-                    foreach (Transform i in pantsHolder)
+                    foreach (Transform child in pantsHolder)
                     {
-                        i.gameObject.SetActive(false);
+                        child.gameObject.SetActive(false);
                     }
 
-                    foreach (Transform i in shirtsHolder)
+                    foreach (Transform child in shirtsHolder)
                     {
-                        i.gameObject.SetActive(false);
+                        child.gameObject.SetActive(false);
                     }
                     shirtsHolder.gameObject.SetActive(true);
                     pantsHolder.gameObject.SetActive(true);
@@ -100,14 +100,14 @@ public class LikeDislikeManager : MonoBehaviour
 
                     break;
                 case OutfitType.SkirtAndShirt:
-                    foreach (Transform i in skirtsHolder)
+                    foreach (Transform child in skirtsHolder)
                     {
-                        i.gameObject.SetActive(false);
+                        child.gameObject.SetActive(false);
                     }
 
-                    foreach (Transform i in shirtsHolder)
+                    foreach (Transform child in shirtsHolder)
                     {
-                        i.gameObject.SetActive(false);
+                        child.gameObject.SetActive(false);
                     }
                     skirtsHolder.gameObject.SetActive(true);
                     shirtsHolder.gameObject.SetActive(true);
@@ -127,9 +127,9 @@ public class LikeDislikeManager : MonoBehaviour
 
             // Shoes are applied after the switch for every outfit type, including a type that no
             // case matches.
-            foreach (Transform i in shoesHolder)
+            foreach (Transform child in shoesHolder)
             {
-                i.gameObject.SetActive(false);
+                child.gameObject.SetActive(false);
             }
             shoesHolder.gameObject.SetActive(true);
             shoesHolder.GetChild(GlobalVariables.stylistOutfit.shoes.indexOfMesh).gameObject.SetActive(true);

@@ -93,8 +93,8 @@ public class PopUpLeaderboard : MonoBehaviour
 
     public void ScrollToPlayer()
     {
-        NameAndScore go = GlobalRanking.entries.Find(x => x.name == GlobalRanking.playerName);
-        int index = GlobalRanking.entries.IndexOf(go);
+        NameAndScore player = GlobalRanking.entries.Find(x => x.name == GlobalRanking.playerName);
+        int index = GlobalRanking.entries.IndexOf(player);
         StartCoroutine(scrollTo(index));
     }
 
@@ -123,13 +123,13 @@ public class PopUpLeaderboard : MonoBehaviour
     {
         UpdateRankings();
         yield return new WaitForSeconds(3.5f);
-        NameAndScore go = GlobalRanking.entries.Find(x => x.name == GlobalRanking.playerName);
-        int index = GlobalRanking.entries.IndexOf(go);
+        NameAndScore player = GlobalRanking.entries.Find(x => x.name == GlobalRanking.playerName);
+        int index = GlobalRanking.entries.IndexOf(player);
 
         GlobalRanking.entries.Sort();
 
-        go = GlobalRanking.entries.Find(x => x.name == GlobalRanking.playerName);
-        int newIndex = GlobalRanking.entries.IndexOf(go);
+        player = GlobalRanking.entries.Find(x => x.name == GlobalRanking.playerName);
+        int newIndex = GlobalRanking.entries.IndexOf(player);
 
         // A smaller index is a higher row. Equal indices fall to the else branch, so the fail
         // sound plays and the loop runs zero times.

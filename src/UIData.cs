@@ -102,11 +102,11 @@ public class UIData : MonoBehaviour
 
         Debug.Log("显示广告4");
     }
-    public void SwitchPay(string b)
+    public void SwitchPay(string adSwitch)
     {
         //服务器,是否显示内贴广告开关
-        Switch = int.Parse(b);
-        Debug.Log("==========java调用Unity+++++++++==call set ad switchUnity" + b);
+        Switch = int.Parse(adSwitch);
+        Debug.Log("==========java调用Unity+++++++++==call set ad switchUnity" + adSwitch);
     }
     public void UnityStar()
     {
