@@ -3,7 +3,6 @@
  * destination texture and writes it out as a PNG. All three textures must be readable for
  * GetPixels to work.
  */
-using System.Collections.Generic;
 using UnityEngine;
 
 public class TexCombiner : MonoBehaviour
@@ -11,7 +10,6 @@ public class TexCombiner : MonoBehaviour
     public Texture2D mask;
     public Texture2D textureThatsFitsIn;
     public Texture2D textureToFitIn;
-    List<float> wrongalpha = new List<float>();
 
     void Start()
     {

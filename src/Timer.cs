@@ -10,15 +10,12 @@ public class Timer
     public delegate void delegat<T>(T param);
     public delegate void delegat();
     
-    static MonoBehaviour behaviour;
-
 
     // For function with parameter
 
     // Schedule a function to execute after a delay
-    public static void Schedule<T>(MonoBehaviour _behaviour, float delay, delegat<T> task, T param)
+    public static void Schedule<T>(MonoBehaviour behaviour, float delay, delegat<T> task, T param)
     {
-        behaviour = _behaviour;
         // The coroutine belongs to the given behaviour, so it stops if that behaviour's GameObject
         // is destroyed or deactivated.
         behaviour.StartCoroutine(Execute(task, param, delay));
@@ -35,9 +32,8 @@ public class Timer
     // For function without paramter
 
     // Schedule a function to execute after a delay
-    public static void Schedule(MonoBehaviour _behaviour, float delay, delegat task)
+    public static void Schedule(MonoBehaviour behaviour, float delay, delegat task)
     {
-        behaviour = _behaviour;
         behaviour.StartCoroutine(Execute(task, delay));
     }
 
